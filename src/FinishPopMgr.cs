@@ -1,0 +1,24 @@
+using DigitalRuby.Tween;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class FinishPopMgr : MonoBehaviour {
+
+	GameObject GM;
+	RectTransform RectTf;
+	void Start() {
+		GM = GameObject.Find("_GM");
+		RectTf = GetComponent<RectTransform>();
+	}
+
+	public void ResumeClick() {
+		Camera.main.SendMessage("PlaySound", 0);
+		GM.SendMessage("ResumeClick2");
+	}
+
+
+	public void ExitClick() {
+		Camera.main.SendMessage("PlaySound", 0);
+		SceneManager.LoadScene(0);
+	}
+}
