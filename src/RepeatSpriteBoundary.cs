@@ -29,10 +29,9 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 		
 		sprite = GetComponent<SpriteRenderer>();
 		
-		// Dividing the bounds by the scale gives the size of one unscaled tile. Its width is used
-		// as the step on both axes.
+		// Dividing the bounds by the scale gives the size of one unscaled tile. Its width is the
+		// step on x and its height the step on y.
 		Vector2 size = new Vector2(sprite.bounds.size.x/transform.localScale.x, sprite.bounds.size.y/transform.localScale.y);
-		float repeat = size.x;
 		
 		// An unscaled template created at the scene root. Clones copy its sprite and sort order.
 		GameObject origin = new GameObject();
@@ -61,7 +60,7 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 		for(int i=0; i<cntX; i++){
 			for(int j=0; j<cntY; j++){
 				GameObject clone = (GameObject)Instantiate(origin);
-				clone.transform.position = sPos-new Vector3(i,j,0)*repeat;
+				clone.transform.position = sPos-new Vector3(i*size.x,j*size.y,0);
 				// Parenting keeps the world position and world scale, so each clone stays at one
 				// tile's size under the scaled parent.
 				clone.transform.parent = transform;
