@@ -14,12 +14,6 @@ namespace Lean
 	public static class LeanPool
 	{
 		static readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();
-		static Delays delays;
-
-		/// <summary>Runs the delayed despawns on the current scene.</summary>
-		class Delays : MonoBehaviour
-		{
-		}
 
 		public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
 		{
@@ -39,11 +33,7 @@ namespace Lean
 		public static void Despawn(GameObject clone, float delay = 0)
 		{
 			if (delay > 0)
-			{
-				if (delays == null)
-					delays = new GameObject("LeanPool").AddComponent<Delays>();
-				delays.StartCoroutine(DespawnLater(clone, delay));
-			}
+				Engine.Runner.StartCoroutine(DespawnLater(clone, delay));
 			else
 				LeanClassPool<GameObject>.Despawn(clone, c =>
 				{

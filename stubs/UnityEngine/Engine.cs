@@ -107,8 +107,8 @@ namespace UnityEngine
 			return found?.gameObject;
 		}
 
-		/// <summary>A hidden script of the current scene that the stand-in assets run their coroutines on.</summary>
-		internal static MonoBehaviour Runner
+		/// <summary>A hidden script of the current scene that the replaced assets run their coroutines on.</summary>
+		public static MonoBehaviour Runner
 		{
 			get
 			{
