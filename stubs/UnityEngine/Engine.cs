@@ -43,8 +43,7 @@ namespace UnityEngine
 		/// <summary>Drops every object, the kept ones too, and loads scene 0.</summary>
 		public static void Reset()
 		{
-			foreach (var go in objects.ToList())
-				Destroy(go);
+			objects.ForEach(go => go.keep = false);
 			destroyQueue.Clear();
 			coroutines.Clear();
 			touching.Clear();
