@@ -47,6 +47,7 @@ public class AdMainPopExitMgr : MonoBehaviour {
 		// Wait for download to complete
 		yield return www;
 		imageUi.texture = www.texture;
+		www.Dispose();
 	}
 
 

@@ -43,6 +43,7 @@ public class AdMainPopMgr : MonoBehaviour {
 		// Wait for download to complete
 		yield return www;
 		imageUi.texture = www.texture;
+		www.Dispose();
 	}
 
 	public void AdClick(){

@@ -87,6 +87,7 @@ public class AdPopManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		imageUi.texture = www.texture;
+		www.Dispose();
 
 	}
 

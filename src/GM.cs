@@ -138,7 +138,7 @@ public class GM : MonoBehaviour
   		Debug.Log("OnApplicationPause-"+pauseStatus);
 		if(pauseStatus)
 		{
-			if(!IsShow(AdPop) && !IsShow(FinishPop))
+			if(!IsShow(AdPop) && !IsShow(FinishPop) && null != ResumePop)
 			{
 				ResumePop.SetActive(true);
 			}
@@ -295,7 +295,7 @@ public class GM : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			if(IsShow(AdPop) || IsShow(ResumePop))
+			if(IsShow(AdPop) || IsShow(ResumePop) || null == FinishPop)
 				return;
 			Debug.Log("time scale zero1111");
 			Time.timeScale = 0;

@@ -1,6 +1,6 @@
 /*
- * Loads a prefab from Resources and instantiates it. The positioned overload sets the loaded
- * asset's position before cloning, so the clone starts there.
+ * Loads a prefab from Resources and instantiates it. The positioned overload clones it at that
+ * position and leaves the loaded asset where it was.
  */
 using UnityEngine;
 
@@ -13,8 +13,7 @@ public class Util {
 	
 	public static GameObject LoadResPrefab(string path,Vector3 position){
 		GameObject origin = Resources.Load<GameObject>(path);
-		origin.transform.position = position;
-		GameObject prefab = Object.Instantiate(origin);
+		GameObject prefab = Object.Instantiate(origin, position, origin.transform.rotation);
 		return prefab;
 	}
 	

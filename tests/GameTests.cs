@@ -37,7 +37,8 @@ public class GameTests : Play
 	[Fact]
 	public void LoadingFillsThenTheUfoBringsThePlayerAndTheWallsStart()
 	{
-		var output = Run("click Canvas/SignInBtn", "scene 1", "wait 0.5");
+		var output = Run("click Canvas/SignInBtn", "scene 1", "key Escape", "wait 0.5");
+		Assert.Equal(1, Time.timeScale);
 		Assert.InRange(Find("Canvas/LoadingBg/LoadingImage").GetComponent<Image>().fillAmount, 0.1f, 0.9f);
 		Run("wait 0.5");
 		Assert.Equal(1, Find("Canvas/LoadingBg/LoadingImage").GetComponent<Image>().fillAmount);

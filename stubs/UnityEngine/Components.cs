@@ -267,7 +267,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Reads a file:// URL at once; the texture is named after the file, null when there is none.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public readonly Texture2D texture;
 
@@ -276,6 +276,11 @@ namespace UnityEngine
 			var path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
 			if (File.Exists(path) && File.ReadAllBytes(path).Length > 0)
 				texture = new Texture2D { name = Path.GetFileName(path) };
+		}
+
+		/// <summary>Nothing is held once the file is read.</summary>
+		public void Dispose()
+		{
 		}
 	}
 

@@ -240,7 +240,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Deep copy of the hierarchy; references into it point at the copies. Awake/OnEnable follow.</summary>
-		internal static GameObject Clone(GameObject original)
+		internal static GameObject Clone(GameObject original, Vector3? position = null, Quaternion rotation = default)
 		{
 			var map = new Dictionary<Object, Object>();
 			var copy = CopyTree(original, null, map);
@@ -257,6 +257,11 @@ namespace UnityEngine
 				}
 			}
 			copy.transform.parentTransform = null;
+			if (position.HasValue)
+			{
+				copy.transform.position = position.Value;
+				copy.transform.rotation = rotation;
+			}
 			if (copy.active)
 				ActiveChanged(copy, true);
 			return copy;

@@ -45,6 +45,12 @@ namespace UnityEngine
 			return Engine.Clone(original as GameObject) as T;
 		}
 
+		/// <summary>Clones at that world place, set before the clone's Awake.</summary>
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return Engine.Clone(original as GameObject, position, rotation) as T;
+		}
+
 		public static void Destroy(Object obj)
 		{
 			Engine.destroyQueue.Add((GameObject)obj);
