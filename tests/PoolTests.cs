@@ -94,5 +94,6 @@ public class PoolTests : Play
 	public void LoadedPrefabStartsAtThePosition()
 	{
 		Assert.Equal(new Vector3(2, 3, 0), Util.LoadResPrefab("Prefab/Boom", new Vector3(2, 3, 0)).transform.position);
+		Assert.Equal(Vector3.zero, Util.LoadResPrefab("Prefab/Boom").transform.position);
 	}
 }
