@@ -274,7 +274,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			var path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
-			if (File.Exists(path) && File.ReadAllBytes(path).Length > 0)
+			if (File.Exists(path) && new FileInfo(path).Length > 0)
 				texture = new Texture2D { name = Path.GetFileName(path) };
 		}
 
