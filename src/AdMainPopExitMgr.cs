@@ -8,6 +8,7 @@ using System;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using DigitalRuby.SoundManagerNamespace;
 
 public class AdMainPopExitMgr : MonoBehaviour {
 	public GameObject GM;
@@ -52,7 +53,7 @@ public class AdMainPopExitMgr : MonoBehaviour {
 
 
 	public void AdClick(){
-		Camera.main.SendMessage ("PlaySound", 0);
+		Camera.main.SendMessage ("PlaySound", SoundManager.ClickEffect);
 		GM.SendMessage ("AdClick");
 		gameObject.SetActive (false);
 	}
@@ -62,7 +63,7 @@ public class AdMainPopExitMgr : MonoBehaviour {
 	}
 
 	public void Close(){
-		Camera.main.SendMessage ("PlaySound", 0);
+		Camera.main.SendMessage ("PlaySound", SoundManager.ClickEffect);
 		gameObject.SetActive (false);
 	}
 

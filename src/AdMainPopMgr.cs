@@ -9,6 +9,7 @@ using System;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using DigitalRuby.SoundManagerNamespace;
 
 public class AdMainPopMgr : MonoBehaviour {
 	public GameObject GM;
@@ -47,7 +48,7 @@ public class AdMainPopMgr : MonoBehaviour {
 	}
 
 	public void AdClick(){
-		Camera.main.SendMessage ("PlaySound",0);
+		Camera.main.SendMessage ("PlaySound",SoundManager.ClickEffect);
 		GM.SendMessage ("AdClick");
 		gameObject.SetActive (false);
 	}

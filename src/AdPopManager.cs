@@ -1,3 +1,4 @@
+using DigitalRuby.SoundManagerNamespace;
 using DigitalRuby.Tween;
 using System;
 using System.Collections;
@@ -132,12 +133,12 @@ public class AdPopManager : MonoBehaviour {
 	}
 
 	public void HomeClick() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 		SceneManager.LoadScene(0);
 	}
 
 	public void RetryClick() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 		if (IsExsitAd) {
 			GetGM().SendMessage("AdClick");
 		} else {
@@ -146,7 +147,7 @@ public class AdPopManager : MonoBehaviour {
 		}
 	}
 	public void AdClick() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 
 		if (IsExsitAd) {
 
@@ -162,7 +163,7 @@ public class AdPopManager : MonoBehaviour {
 	}
 
 	public void GoAd() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 		GetGM().SendMessage("AdClick");
 	}
 }

@@ -1,3 +1,4 @@
+using DigitalRuby.SoundManagerNamespace;
 using DigitalRuby.Tween;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,13 +13,13 @@ public class FinishPopMgr : MonoBehaviour {
 	}
 
 	public void ResumeClick() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 		GM.SendMessage("ResumeClick2");
 	}
 
 
 	public void ExitClick() {
-		Camera.main.SendMessage("PlaySound", 0);
+		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 		SceneManager.LoadScene(0);
 	}
 }
