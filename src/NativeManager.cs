@@ -40,14 +40,12 @@ public class NativeManager : MonoBehaviour {
     }
     public String[] GetFacebookAd()
     {
-        string[] result = androidObject.Call<string[]>("getFacebookInfo");
-        return result;
+        return androidObject.Call<string[]>("getFacebookInfo");
     }
 
     public string GetResourceString(string key)
     {
-        string result = androidObject.Call<string>("getResourceString",key);
-        return result;
+        return androidObject.Call<string>("getResourceString",key);
     }
 
     public void AdClick()

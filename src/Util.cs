@@ -13,13 +13,11 @@ public class Util {
 	
 	public static GameObject LoadResPrefab(string path,Vector3 position){
 		GameObject origin = Resources.Load<GameObject>(path);
-		GameObject prefab = Object.Instantiate(origin, position, origin.transform.rotation);
-		return prefab;
+		return Object.Instantiate(origin, position, origin.transform.rotation);
 	}
 	
 	public static GameObject LoadResPrefab(string path){
 		GameObject origin = Resources.Load<GameObject>(path);
-		GameObject prefab = Object.Instantiate(origin);
-		return prefab;
+		return Object.Instantiate(origin);
 	}
 }

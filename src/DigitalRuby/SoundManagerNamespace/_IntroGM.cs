@@ -84,20 +84,19 @@ public class _IntroGM : MonoBehaviour {
 		}
 	}
 
-    private void StartUfoAnim(GameObject go){
-		GameObject Ufo1 =go;
+    private void StartUfoAnim(GameObject ufo){
 		
 		// The UFO scales to 1 and flies to (0, 1.5, 0), both over 1 s.
-		TweenFactory.Tween("ufo1", Ufo1.transform.localScale, new Vector3(1f, 1f, 1f), 1f, TweenScaleFunctions.CubicEaseIn, (t) =>
+		TweenFactory.Tween("ufo1", ufo.transform.localScale, new Vector3(1f, 1f, 1f), 1f, TweenScaleFunctions.CubicEaseIn, (t) =>
 		{
-			Ufo1.transform.localScale = t.CurrentValue;
+			ufo.transform.localScale = t.CurrentValue;
 		}, (t) =>
 		{
 		});
 		
-		TweenFactory.Tween("ufo2", Ufo1.transform.position, new Vector3(0f, 1.5f,0), 1f, TweenScaleFunctions.CubicEaseIn, (t) =>
+		TweenFactory.Tween("ufo2", ufo.transform.position, new Vector3(0f, 1.5f,0), 1f, TweenScaleFunctions.CubicEaseIn, (t) =>
 			{
-				Ufo1.transform.position = t.CurrentValue;
+				ufo.transform.position = t.CurrentValue;
 			}, (t) =>
 			{
 				// completion
