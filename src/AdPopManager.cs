@@ -34,8 +34,8 @@ public class AdPopManager : MonoBehaviour {
 		AdDescript = transform.FindChild("Pop/Description").GetComponent<Text>();
 		NoneFb = transform.FindChild("Pop/NoneFb").gameObject;
 
-		TvRectTransfrom = transform.FindChild("Pop").GetComponent<Transform>();
-		HomeRectTransfrom = transform.FindChild("Home").GetComponent<Transform>();
+		TvRectTransfrom = transform.FindChild("Pop");
+		HomeRectTransfrom = transform.FindChild("Home");
 	}
 
 	public void SetAd(string[] datas) {

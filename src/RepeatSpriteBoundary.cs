@@ -59,7 +59,7 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 		
 		for(int i=0; i<cntX; i++){
 			for(int j=0; j<cntY; j++){
-				GameObject clone = (GameObject)Instantiate(origin);
+				GameObject clone = Instantiate(origin);
 				clone.transform.position = sPos-new Vector3(i*size.x,j*size.y,0);
 				// Parenting keeps the world position and world scale, so each clone stays at one
 				// tile's size under the scaled parent.
