@@ -458,10 +458,10 @@ public class GM : MonoBehaviour
 			WallAngleRange = LIMIT_ANGLE_RANGE;
 
 
-		var r2 = 0f;
+		var angle = 0f;
 		if(Point >= START_ANGLE_POINT)
 		{
-			r2 = UnityEngine.Random.Range(-WallAngleRange, WallAngleRange);
+			angle = UnityEngine.Random.Range(-WallAngleRange, WallAngleRange);
 			WallAngleRange += INCREASE_ANGLE;
 
 		}
@@ -469,16 +469,16 @@ public class GM : MonoBehaviour
 		Vector3 angleVector = new Vector3();
 		MapContainer.transform.eulerAngles = angleVector;
 
-		var r1 = 0f;
+		var endX = 0f;
 		if(Point >= END_CHANGE_POINT)
 		{
-			r1 = UnityEngine.Random.Range(EndPoint, -EndPoint);
-			endLeft.x = r1;
-			endRight.x = r1;
+			endX = UnityEngine.Random.Range(EndPoint, -EndPoint);
+			endLeft.x = endX;
+			endRight.x = endX;
 		}
 
 		GuideLine.transform.position = endLeft;
-		GuideLine.transform.eulerAngles = new Vector3(0, 0, r2);
+		GuideLine.transform.eulerAngles = new Vector3(0, 0, angle);
 
 		TweenFactory.Tween(GuideLine.name, 0, 1f, 0.5f, TweenScaleFunctions.Linear, (t) =>
 		{
@@ -489,7 +489,7 @@ public class GM : MonoBehaviour
 		{
         });
 
-		TweenFactory.Tween(MapContainer.name, 0, r2, WallDuration, TweenScaleFunctions.Linear, (t) =>
+		TweenFactory.Tween(MapContainer.name, 0, angle, WallDuration, TweenScaleFunctions.Linear, (t) =>
 		{
 			angleVector.z = t.CurrentValue;
 			MapContainer.transform.eulerAngles = angleVector;

@@ -19,7 +19,7 @@ public class PlayerTouchController : MonoBehaviour {
 	private static Vector3 preTouchPoint;
 	private static Vector3 touchPoint;
 	private static Vector3 playerPosition;
-	private static Vector3 chk ;
+	private static Vector3 playerScreenPoint ;
 	
 	private float sceeenRealWidth;
 	private float screenRealHeight;
@@ -125,14 +125,14 @@ public class PlayerTouchController : MonoBehaviour {
 				playerPosition.y =playerPosition.y - deltaY;
 				
 				// The check is in pixels against the camera size captured in Start.
-				chk = Camera.main.WorldToScreenPoint(playerPosition);
+				playerScreenPoint = Camera.main.WorldToScreenPoint(playerPosition);
 				
 				// Each axis is reverted on its own, so the player can still slide along an edge.
 				// moveType also locks one axis.
-				if(chk.x < 0 || chk.x > sceeenRealWidth || moveType == MoveY){
+				if(playerScreenPoint.x < 0 || playerScreenPoint.x > sceeenRealWidth || moveType == MoveY){
 					playerPosition.x = transform.position.x;
 				}
-				if(chk.y < 0 || chk.y > screenRealHeight || moveType == MoveX){
+				if(playerScreenPoint.y < 0 || playerScreenPoint.y > screenRealHeight || moveType == MoveX){
 					playerPosition.y = transform.position.y;
 				}
 				transform.position = playerPosition;

@@ -17,7 +17,7 @@ public class _IntroGM : MonoBehaviour {
     /// <summary>
     /// Milliseconds in 24 hours, compared with the gap since the popup was last closed.
     /// </summary>
-    private const long Long24 = 86400000;
+    private const long MillisPerDay = 86400000;
     public GameObject Title;
 	public bool IsLogin = false;
     private NativeManager NativeMgr;
@@ -109,7 +109,7 @@ public class _IntroGM : MonoBehaviour {
                     // close 10 hours ago gives 36,000,000, which is below 86,400,000, so it is
                     // skipped. A missing key ("0") always shows.
                     long popCloseTime = long.Parse(PlayerPrefs.GetString("popCloseTime", "0"));
-                    if ((curTime-popCloseTime)>Long24) {
+                    if ((curTime-popCloseTime)>MillisPerDay) {
 
                         AdPop.gameObject.SetActive(true);
                         AdPop.SetAd(info,NativeMgr.GetResourceString("today_dont_show"));
