@@ -11,8 +11,8 @@ public class AdPopManager : MonoBehaviour {
 	private RawImage AdBigImg, AdIcon, AdChoice;
 	private GameObject GMGo;
 	private GameObject NoneFb;
-	private Transform TvRectTransfrom, HomeRectTransfrom;
-	private bool IsExsitAd;
+	private Transform TvRectTransform, HomeRectTransform;
+	private bool IsExistAd;
 	public static Vector3[] ScaleList = new Vector3[] { new Vector3(0, 0, 1), new Vector3(1.2f, 1.2f, 1),
 		new Vector3(0.8f, 0.8f, 1), new Vector3(1.0f, 1.0f, 1) };
 
@@ -34,8 +34,8 @@ public class AdPopManager : MonoBehaviour {
 		AdDescript = transform.FindChild("Pop/Description").GetComponent<Text>();
 		NoneFb = transform.FindChild("Pop/NoneFb").gameObject;
 
-		TvRectTransfrom = transform.FindChild("Pop");
-		HomeRectTransfrom = transform.FindChild("Home");
+		TvRectTransform = transform.FindChild("Pop");
+		HomeRectTransform = transform.FindChild("Home");
 	}
 
 	public void SetAd(string[] datas) {
@@ -47,7 +47,7 @@ public class AdPopManager : MonoBehaviour {
 
 		if (datas[0].Equals(string.Empty)) {
 			retryBtnEnable = true;
-			IsExsitAd = false;
+			IsExistAd = false;
 			NoneFb.SetActive(true);
 			AdIcon.gameObject.SetActive(false);
 
@@ -58,7 +58,7 @@ public class AdPopManager : MonoBehaviour {
 
 		} else {
 			NoneFb.SetActive(false);
-			IsExsitAd = true;
+			IsExistAd = true;
 
 			AdIcon.gameObject.SetActive(true);
 			StartCoroutine(ImageSetTexture(datas[2], AdBigImg));
@@ -93,14 +93,14 @@ public class AdPopManager : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		if (HomeRectTransfrom == null) {
+		if (HomeRectTransform == null) {
 			return;
 		}
 		BestScore.text = NativeManager.BestScore;
 		CurrentScore.text = PlayerPrefs.GetInt("current", 0).ToString();
-		StartCoroutine(Anim(HomeRectTransfrom, 0.0f));
+		StartCoroutine(Anim(HomeRectTransform, 0.0f));
 		StartCoroutine(
-			Anim(TvRectTransfrom, 0.2f, () => {}) 
+			Anim(TvRectTransform, 0.2f, () => {}) 
 			);
 			
 	}
@@ -139,7 +139,7 @@ public class AdPopManager : MonoBehaviour {
 
 	public void RetryClick() {
 		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
-		if (IsExsitAd) {
+		if (IsExistAd) {
 			GetGM().SendMessage("AdClick");
 		} else {
 			GetGM().SendMessage("ReStart");
@@ -149,7 +149,7 @@ public class AdPopManager : MonoBehaviour {
 	public void AdClick() {
 		Camera.main.SendMessage("PlaySound", SoundManager.ClickEffect);
 
-		if (IsExsitAd) {
+		if (IsExistAd) {
 
 			if (!retryBtnEnable) {
 				return;

@@ -45,7 +45,7 @@ public class GM : MonoBehaviour
 	public SpriteRenderer GuideLine;
 
 	private int CurrentColorIndex = -1;
-	private NativeManager NaitiveMgr;
+	private NativeManager NativeMgr;
 
 	private float EndPoint;
 
@@ -76,27 +76,27 @@ public class GM : MonoBehaviour
 		var go = GameObject.Find("_NativeManager");
 		if (null != go)
 		{
-			NaitiveMgr = go.GetComponent<NativeManager>();
-			NaitiveMgr.SetRankInfoText(GameObject.Find("Canvas/LeaderboardDataText").GetComponent<Text>());
+			NativeMgr = go.GetComponent<NativeManager>();
+			NativeMgr.SetRankInfoText(GameObject.Find("Canvas/LeaderboardDataText").GetComponent<Text>());
 			
 			AchievementPointList = new List<AchievementInfo>();
 			AchievementPlayList = new List<AchievementInfo>();
 			
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_1", 1));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_10", 10));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_15", 15));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_25", 25));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_50", 50));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_100", 100));
-			AchievementPointList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_POINT_500", 500));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_1", 1));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_10", 10));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_15", 15));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_25", 25));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_50", 50));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_100", 100));
+			AchievementPointList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_POINT_500", 500));
 			
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_1", 1));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_10", 10));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_50", 50));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_100", 100));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_500", 500));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_1000", 1000));
-			AchievementPlayList.Add(new AchievementInfo( NaitiveMgr, "ACHIEVEMENT_ID_PLAY_3000", 3000));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_1", 1));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_10", 10));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_50", 50));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_100", 100));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_500", 500));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_1000", 1000));
+			AchievementPlayList.Add(new AchievementInfo( NativeMgr, "ACHIEVEMENT_ID_PLAY_3000", 3000));
 		}
 
 		UfoRectTransform = LoadingImage.gameObject.GetComponent<RectTransform>();
@@ -112,8 +112,8 @@ public class GM : MonoBehaviour
 
 	public long AdRetryDelay()
 	{
-		if(null != NaitiveMgr)
-			return NaitiveMgr.AdRetryDelay();
+		if(null != NativeMgr)
+			return NativeMgr.AdRetryDelay();
 		return 0L;
 	}
 
@@ -163,9 +163,9 @@ public class GM : MonoBehaviour
 
   	public void AdClick()
   	{
-  		if (null != NaitiveMgr) 
+  		if (null != NativeMgr) 
 		{
-			NaitiveMgr.AdClick ();
+			NativeMgr.AdClick ();
 		}
 	}
 
@@ -321,9 +321,9 @@ public class GM : MonoBehaviour
 		{
 			NativeManager.BestScore = Point.ToString();
 
-			if(null != NaitiveMgr)
+			if(null != NativeMgr)
 			{
-				NaitiveMgr.SetLeaderBoardScore(Point);
+				NativeMgr.SetLeaderBoardScore(Point);
 			}
 			StartCoroutine( ShowPop(true) );
 		}
@@ -346,11 +346,11 @@ public class GM : MonoBehaviour
 		
 		AdPop.SetActive(true);
 
-		if(null != NaitiveMgr)
+		if(null != NativeMgr)
 		{
 			if(adLoadStart)
 			{
-				AdPopMgr.SetAd( NaitiveMgr.GetFacebookAd() );
+				AdPopMgr.SetAd( NativeMgr.GetFacebookAd() );
 			}
 			else
 			{
@@ -406,10 +406,10 @@ public class GM : MonoBehaviour
 
 	IEnumerator Ready()
 	{
-		if(null != NaitiveMgr && adShowCount % 2 == 0)
+		if(null != NativeMgr && adShowCount % 2 == 0)
 		{
 			adLoadStart = true;
-			NaitiveMgr.LoadAd("game");
+			NativeMgr.LoadAd("game");
 		}
 
 		StartCoroutine(CounterAnim("READY"));

@@ -21,7 +21,7 @@ public class PlayerTouchController : MonoBehaviour {
 	private static Vector3 playerPosition;
 	private static Vector3 playerScreenPoint ;
 	
-	private float sceeenRealWidth;
+	private float screenRealWidth;
 	private float screenRealHeight;
 	
 	private bool isMouseDrag;
@@ -38,7 +38,7 @@ public class PlayerTouchController : MonoBehaviour {
 	void Start () {
 		this.GM  = GameObject.Find("_GM");
 		screenRealHeight  = Camera.main.pixelHeight;
-		sceeenRealWidth =  Camera.main.pixelWidth;
+		screenRealWidth =  Camera.main.pixelWidth;
 		
 		// Sensitivity 0.5 keeps speed at 1.9 and 1.0 doubles it to 3.8. A value of 0.2 would give
 		// 0.76, which is raised to the 0.9 floor.
@@ -84,17 +84,17 @@ public class PlayerTouchController : MonoBehaviour {
 		
 		if(isMouseDrag && (!isAndroid)){
 			
-			Vector3 mousPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Vector3 pos = transform.position;
 			
 			if(moveType== MoveX){
-				pos.x  =mousPosition.x;
+				pos.x  =mousePosition.x;
 			}else if(moveType == MoveY){
-				pos.y = mousPosition.y;
+				pos.y = mousePosition.y;
 				
 			}else if(moveType == MoveXY){
-				pos.x = mousPosition.x;
-				pos.y =mousPosition.y;
+				pos.x = mousePosition.x;
+				pos.y =mousePosition.y;
 			}
 			
 			transform.position = pos;
@@ -129,7 +129,7 @@ public class PlayerTouchController : MonoBehaviour {
 				
 				// Each axis is reverted on its own, so the player can still slide along an edge.
 				// moveType also locks one axis.
-				if(playerScreenPoint.x < 0 || playerScreenPoint.x > sceeenRealWidth || moveType == MoveY){
+				if(playerScreenPoint.x < 0 || playerScreenPoint.x > screenRealWidth || moveType == MoveY){
 					playerPosition.x = transform.position.x;
 				}
 				if(playerScreenPoint.y < 0 || playerScreenPoint.y > screenRealHeight || moveType == MoveX){
